@@ -189,6 +189,8 @@ public class General : MonoBehaviour
         AudioMenager.Deal();
         AddCards.ResetCounter();
         AddCards.DealAdditionalCards();
+        // Laying out the reserve advances the shared delay, which would hold back the first row dealt.
+        PlayingCard.ValueForDelay = 0;
 
         MovesMenager.Reset();
         PointsMenager.Reset();

@@ -37,7 +37,16 @@ public class RefreshCardsPositions{
         //tworzyæ jeszcze raz
         foreach (var card in General.Board)
         {
-			new RefreshCardsPositions(card);
+            // A broken link throws here; the other columns are still laid out, and the caller
+            // repairs the board once anomalies is set.
+            try
+            {
+                new RefreshCardsPositions(card);
+            }
+            catch (Exception O_O)
+            {
+                Debug.LogError(O_O.ToString());
+            }
         }
     }
     /// <summary>
