@@ -170,6 +170,8 @@ public class ButtonsActionMenager : MonoBehaviour {
     {
         AudioMenager.Buttons();
         Statistics.ResetStatistics();
+        // The start window behind the popup shows the statistics just reset.
+        Statistics.All();
         WindowsMenager.CloseActivePopUp();
     }
     public  void NoReset()

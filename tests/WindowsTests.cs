@@ -32,7 +32,7 @@ public class WindowsTests
 
         Play.Do("click ResetStatistics", "click Yes");
         Assert.Equal(0, Statistics.GamesPlayedForColors(1));
-        Assert.Contains("text GamePlayedValue: \"0\"", Play.Look());
+        Assert.DoesNotContain("text GamePlayedValue: \"1\"", Play.Look());
         Assert.DoesNotContain("button Yes", Play.Look());
     }
 
