@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Material
     {
-        public Color color = Color.white;
+        public Color color = new Color(1, 1, 1, 1);
     }
 
     public class Renderer : Component
