@@ -101,26 +101,26 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = FrameLength * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (string message in new[] { "Start", "Update" })
-                foreach (GameObject go in objects.ToArray())
-                    foreach (Component c in go.components.ToArray())
-                    {
-                        MonoBehaviour script = c as MonoBehaviour;
-                        if (script == null || !script.enabled || script.destroyed)
-                            continue;
-                        if (message == "Update" && script.started)
-                            Send(script, "Update");
-                        else if (message == "Start" && !script.started)
-                        {
-                            script.started = true;
-                            Send(script, "Start");
-                        }
-                    }
+            foreach (MonoBehaviour script in Scripts())
+                if (!script.started)
+                {
+                    script.started = true;
+                    Send(script, "Start");
+                }
+            foreach (MonoBehaviour script in Scripts())
+                if (script.started)
+                    Send(script, "Update");
             foreach (Routine routine in routines.ToArray())
                 if (routine.owner != null && routine.frame <= frame && routine.time <= Time.time)
                     Guard(() => Step(routine));
                 else if (routine.owner == null)
                     routines.Remove(routine);
+        }
+
+        /// <summary>The enabled scripts of the scene, as they are now.</summary>
+        static MonoBehaviour[] Scripts()
+        {
+            return objects.SelectMany(go => go.components.OfType<MonoBehaviour>()).Where(script => script.enabled).ToArray();
         }
 
         /// <summary>Runs frames for the given seconds of unscaled time.</summary>
