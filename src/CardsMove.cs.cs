@@ -54,9 +54,9 @@ public class CardsMove : MonoBehaviour
                         }
                         else
                         { 
-                            // Clicking the same column or a shadow card just clears the selection
-                            // instead of choosing a new one.
-                            if (clicked.TableNumber() == General.ChosenCard.TableNumber() || clicked.shadow)
+                            // Clicking the same column, a shadow card or a card that could not be
+                            // selected above just clears the selection instead of choosing a new one.
+                            if (clicked.TableNumber() == General.ChosenCard.TableNumber() || clicked.shadow || !(clicked.Visible & clicked.Value > 0))
                             {
                                 General.ChosenCard = null;
                             }

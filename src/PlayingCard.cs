@@ -476,7 +476,7 @@ public class PlayingCard : IComparable<PlayingCard>
     /// </summary>
     public void Select(PlayingCard selectedCard)
     {
-        Debug.Log("Select: " + selectedCard.ToString());
+        Debug.Log("Select: " + selectedCard);
         try
         {
             while (selectedCard != null)

@@ -138,9 +138,8 @@ public class Statistics
     {
         try
         {
-            // If the suit element or a child is missing, this throws NullReferenceException, which
-            // the XmlException catch does not handle; it propagates to Load, which then overwrites
-            // the file with zeros.
+            // If the suit element or a child is missing, this throws NullReferenceException; the
+            // rest of this suit stays zero and the other suits still load.
             XmlNode node = oXmlDocument.DocumentElement[StatObject.type];
 
             // A value that fails to parse sets the field to zero instead of keeping the previous
@@ -158,7 +157,7 @@ public class Statistics
             Boolean.TryParse(node["LastGameWin"].InnerText, out StatObject.LastGameWin);
            
         }
-        catch (XmlException e)
+        catch (Exception e)
         {
             Debug.LogError(e.ToString());
         }
@@ -277,7 +276,7 @@ public class Statistics
             GamesWon++;
 
         AddGameTime(gameTime, won);
-        AddMoves(moves);
+        AddMoves(moves, won);
         Streak(won);
         AddPoints(points, won);
         Save();                
@@ -323,14 +322,13 @@ public class Statistics
     private void AddGameTime(TimeSpan gameTime, bool won)
     {
         AllTime += gameTime;
-        // Lost games can still set BestTime when no record exists yet, because of the zero check
-        // below.
+        // Only won games can set BestTime; a zero BestTime means no record yet.
         if (won & gameTime < BestTime) 
         {
             BestTime = gameTime;
             NewHighScoreTime = true;
         }
-        else if(BestTime == TimeSpan.Zero)
+        else if(won & BestTime == TimeSpan.Zero)
         {
             BestTime = gameTime;
             NewHighScoreTime = true;
@@ -361,16 +359,16 @@ public class Statistics
         }
     }
 
-    private void AddMoves(int moves)
+    private void AddMoves(int moves, bool won)
     {
         AllMoves += moves;
-        // Moves from lost games also count toward FewestMoves.
-        if (FewestMoves > moves)
+        // Moves from lost games count only toward AllMoves.
+        if (won & FewestMoves > moves)
         {
             FewestMoves = moves;
             NewHighScoreMove = true;
         }
-        else if(FewestMoves == 0)
+        else if(won & FewestMoves == 0)
         {
             FewestMoves = moves;
             NewHighScoreMove = true;

@@ -23,8 +23,7 @@ public class test : MonoBehaviour {
 
     static string DisplaySize()
     {
-        // Integer division truncates the ratio; 1080 by 1920 gives 0.
-        return ("H:" + Screen.height.ToString() + " W:" + Screen.width.ToString() + " proporion:" + (Screen.width/Screen.height).ToString());
+        return ("H:" + Screen.height.ToString() + " W:" + Screen.width.ToString() + " proporion:" + ((float)Screen.width/Screen.height).ToString());
     }
 
     // Use this for initialization
@@ -32,6 +31,6 @@ public class test : MonoBehaviour {
     {
         // The text array is static, so the last awakened instance wins.
         text = GetComponents<Text>();
-        ChangeText(DisplaySize());
+        ChangeText("");
     } 
 }

@@ -95,8 +95,11 @@ public class GeneralTests
         Play.Do("click NewGame");
         Assert.Contains("button Yes", Play.Look());
         Play.Do("click No", "click Menu");
-        Assert.Contains("text FewestMovesValue: \"1\"", Play.Look());
-        Assert.Contains("text GamesWonValue: \"0\"", Play.Look());
+        string menu = Play.Look();
+        Assert.Contains("text GamesWonValue: \"0\"", menu);
+        // A lost game sets no fewest-moves or best-time record.
+        Assert.Equal(3, menu.Split("text FewestMovesValue: \"0\"").Length - 1);
+        Assert.Equal(3, menu.Split("text BestTimeValue: \"00:00:00\"").Length - 1);
     }
 
     [Fact]

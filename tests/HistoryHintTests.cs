@@ -13,6 +13,9 @@ public class HistoryHintTests
         Play.Arrange(0, new[] { -3, 6, 5 }, new[] { 7 }, new[] { 4 }, Nines, Nines, Nines, Nines, Nines, Nines, Nines);
         string before = Play.Ids(0) + "|" + Play.Ids(1);
         PlayingCard six = Play.Column(0)[1];
+        // No run of the first column fits on the 4, so nothing is selected.
+        six.Select(Play.Top(0), Play.Top(2));
+        Assert.DoesNotContain(General.Cards, card => card.selected);
 
         Play.Do("click " + six.ID, "click " + Play.Top(1).ID, "wait 1");
         Assert.True(Play.Column(0)[0].Visible);
