@@ -968,9 +968,9 @@ public class PlayingCard : IComparable<PlayingCard>
 	        if (selectedCard != null)
 	        {
 	            PlayingCard bt = selectedCard.before;
+                MovesMenager.add = 1;
 	            selectedCard.Move(where);
 	            MoveCardsWithNoAS = true;
-                MovesMenager.add = 1;
 	            if (!bt.Visible && bt.Value > 0)
 	            {
 					Debug.Log("Zmiana na VISIBLE");

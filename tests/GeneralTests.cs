@@ -66,16 +66,16 @@ public class GeneralTests
         Assert.Contains("banner: hidden", win);
         Assert.Equal(-1, General.ChosenGame);
         string look = Play.Look();
-        // The game ends inside the winning move, before that move is counted.
-        Assert.Contains("text ScoreValue: \"1100\" (0.157, 0.353, 0.859, 1.000)", look);
-        Assert.Contains("text MovesValue: \"0\"", look);
+        // The winning move is counted and costs its point: 1000 + 100 - 1.
+        Assert.Contains("text ScoreValue: \"1099\" (0.157, 0.353, 0.859, 1.000)", look);
+        Assert.Contains("text MovesValue: \"1\"", look);
         Assert.Contains("highscorecup at", look);
         Assert.DoesNotContain("tint (1.000, 1.000, 1.000, 1.000) off", look.Split('\n').First(line => line.StartsWith("highscorecup")));
 
         Play.Do("click Menu");
         look = Play.Look();
         Assert.Contains("text GamesWonValue: \"1\"", look);
-        Assert.Contains("text HighScoreValue: \"1100\"", look);
+        Assert.Contains("text HighScoreValue: \"1099\"", look);
         Assert.Contains("text WinningStreakValue: \"1\"", look);
         Assert.Contains("button Continue (disabled)", look);
     }
