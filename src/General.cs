@@ -67,9 +67,9 @@ public class General : MonoBehaviour
             {
                 LoadGame();
             }
-            catch (Exception O_O)
+            catch (Exception exception)
             {
-                Debug.LogError(O_O.ToString());
+                Debug.LogError(exception.ToString());
                 ChosenGame = 0;
             }
         }

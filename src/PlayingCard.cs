@@ -377,9 +377,9 @@ public class PlayingCard : IComparable<PlayingCard>
             }
             return last;
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError( O_O.ToString());
+            Debug.LogError( exception.ToString());
             return this;
         }
     }
@@ -422,9 +422,9 @@ public class PlayingCard : IComparable<PlayingCard>
                 }
             }
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
         }
     }
     /// <summary>
@@ -446,9 +446,9 @@ public class PlayingCard : IComparable<PlayingCard>
                 what = what.before;
             }
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
         }
     }
 
@@ -485,9 +485,9 @@ public class PlayingCard : IComparable<PlayingCard>
                 selectedCard = selectedCard.next;
             }
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
         }
     }
     /// <summary>
@@ -542,9 +542,9 @@ public class PlayingCard : IComparable<PlayingCard>
 					break;
 	        }
 		}
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
         }
     }
     void ChangeScale(Vector3 NewScale)
@@ -642,9 +642,9 @@ public class PlayingCard : IComparable<PlayingCard>
             }
             return false;
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
             return false;
         }
     }
@@ -736,10 +736,10 @@ public class PlayingCard : IComparable<PlayingCard>
                 return this;
             }
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
             
-            Debug.LogError("ERROR: "+O_O.ToString());
+            Debug.LogError("ERROR: "+exception.ToString());
             anomalies = true;
             return this;
         }
@@ -823,9 +823,9 @@ public class PlayingCard : IComparable<PlayingCard>
             if (next != null)
                 next.MoveWithoutHistory(this);
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
         }
     }
     private void ResetPosition(PlayingCard what)
@@ -891,9 +891,9 @@ public class PlayingCard : IComparable<PlayingCard>
                 General.WinGame();
             }
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
         }
     }
     /// <summary>
@@ -913,9 +913,9 @@ public class PlayingCard : IComparable<PlayingCard>
             Card.MoveWithoutHistory(General.Board[Card.TableNumber()]);
             GatherCounter--;
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError(O_O.ToString());
+            Debug.LogError(exception.ToString());
         }
     }
     public static void CountersReset()
@@ -1072,9 +1072,9 @@ public class PlayingCard : IComparable<PlayingCard>
             writer.WriteElementString("IsGather", IsGather.ToString());
             writer.WriteEndElement();
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError( O_O.ToString());
+            Debug.LogError( exception.ToString());
         }
     }
     
@@ -1113,13 +1113,13 @@ public class PlayingCard : IComparable<PlayingCard>
                 Instantiate();
             
         }
-        catch (XmlException O_O)
+        catch (XmlException exception)
         {
-            Debug.LogError("XML ERROR: " + O_O.ToString());
+            Debug.LogError("XML ERROR: " + exception.ToString());
         }
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError( "ERROR: "+O_O.ToString());
+            Debug.LogError( "ERROR: "+exception.ToString());
         }
     }
 

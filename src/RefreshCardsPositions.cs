@@ -43,9 +43,9 @@ public class RefreshCardsPositions{
             {
                 new RefreshCardsPositions(card);
             }
-            catch (Exception O_O)
+            catch (Exception exception)
             {
-                Debug.LogError(O_O.ToString());
+                Debug.LogError(exception.ToString());
             }
         }
     }
@@ -86,9 +86,9 @@ public class RefreshCardsPositions{
             if (Current != CurrentCard.CardPosition)
                 CurrentCard.CardPosition = Current;
         }   
-        catch (Exception O_O)
+        catch (Exception exception)
         {
-            Debug.LogError("ERROR: " + O_O.ToString());
+            Debug.LogError("ERROR: " + exception.ToString());
         }
     }
     private void FindNewDistance()
@@ -182,9 +182,9 @@ public class RefreshCardsPositions{
                         CurrentCard.before.Shadow_OFF();
                         CurrentCard = CurrentCard.next;
                     }
-                    catch (Exception O_O)
+                    catch (Exception exception)
                     {
-                        Debug.LogWarning(O_O);
+                        Debug.LogWarning(exception);
                     }
                 }
             }
