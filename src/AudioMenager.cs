@@ -66,12 +66,12 @@ public class AudioMenager : MonoBehaviour
         // Play then stays silent.
         CardPickSound.clip = Resources.Load("cardpick") as AudioClip;
         CardPutSound.clip = Resources.Load("cardput") as AudioClip;        
-        CardsDealSound.clip = Resources.Load("dealingcards") as AudioClip; ;
-        CardsGatherSound.clip = Resources.Load("kingtoaceonplace") as AudioClip; ;
-        NoHintSound.clip = Resources.Load("nohint") as AudioClip; ;
-        ButtonPressedSound.clip = Resources.Load("click") as AudioClip; ;
-        GameOverSound.clip = Resources.Load("game-over") as AudioClip; ;
-        WinGameSound.clip = Resources.Load("winfanfare") as AudioClip; ;
+        CardsDealSound.clip = Resources.Load("dealingcards") as AudioClip;
+        CardsGatherSound.clip = Resources.Load("kingtoaceonplace") as AudioClip;
+        NoHintSound.clip = Resources.Load("nohint") as AudioClip;
+        ButtonPressedSound.clip = Resources.Load("click") as AudioClip;
+        GameOverSound.clip = Resources.Load("game-over") as AudioClip;
+        WinGameSound.clip = Resources.Load("winfanfare") as AudioClip;
         
     }
 

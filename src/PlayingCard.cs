@@ -243,7 +243,7 @@ public class PlayingCard : IComparable<PlayingCard>
         if (_visible)
             ActiveObject = UnityEngine.Object.Instantiate(_ImageCard, _position, Quaternion.identity) as GameObject;
         else
-            ActiveObject = (GameObject)UnityEngine.Object.Instantiate(_back, _position, Quaternion.identity) as GameObject;
+            ActiveObject = UnityEngine.Object.Instantiate(_back, _position, Quaternion.identity) as GameObject;
 
         ActiveObject.name = CardNumberID.ToString();
     }
@@ -267,7 +267,7 @@ public class PlayingCard : IComparable<PlayingCard>
         if (_visible)
             ActiveObject = UnityEngine.Object.Instantiate(_ImageCard, _position, Quaternion.identity) as GameObject;
         else
-            ActiveObject = (GameObject)UnityEngine.Object.Instantiate(_back, _position, Quaternion.identity) as GameObject;
+            ActiveObject = UnityEngine.Object.Instantiate(_back, _position, Quaternion.identity) as GameObject;
 			
         ActiveObject.name = ID;
     }
@@ -299,7 +299,7 @@ public class PlayingCard : IComparable<PlayingCard>
         }
         else
         {
-            ActiveObject = (GameObject)UnityEngine.Object.Instantiate(_back, StartPostitionForDeallingCards, Quaternion.identity) as GameObject;
+            ActiveObject = UnityEngine.Object.Instantiate(_back, StartPostitionForDeallingCards, Quaternion.identity) as GameObject;
             _shadow = true;
         }
         ActiveObject.name = ID;

@@ -4,7 +4,7 @@ public class ResizeScreen : MonoBehaviour
 {
     float GetWindowaspect()
     {
-        var windowaspect = (float)Screen.width / (float)Screen.height; // current game resolution (i.e. the screen we are in)
+        var windowaspect = (float)Screen.width / Screen.height; // current game resolution (i.e. the screen we are in)
         return windowaspect;
     }
 

@@ -386,7 +386,7 @@ public class Statistics
         {
             // Cast to float before dividing to avoid integer division; 3 wins of 7 games gives
             // 42.857, truncated to 42.
-            percent = (float)GamesWon/(float)GamesPlayed * 100;
+            percent = (float)GamesWon/GamesPlayed * 100;
         }
         
         return (int)percent;

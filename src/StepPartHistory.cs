@@ -68,12 +68,12 @@ public class StepPartHistory
 
         // A missing card is written as the text "null" so the element is always present for Load.
         if (_PickedCard != null)
-            writer.WriteElementString("_PickedCard", _PickedCard.ID.ToString());       
+            writer.WriteElementString("_PickedCard", _PickedCard.ID);       
         else
             writer.WriteElementString("_PickedCard", "null");
 
         if (_From != null)
-            writer.WriteElementString("_From", _From.ID.ToString() );   
+            writer.WriteElementString("_From", _From.ID);   
         else
             writer.WriteElementString("_From", "null");
 
@@ -88,11 +88,11 @@ public class StepPartHistory
         StepPartHistory result = new StepPartHistory();
         // Compares ID to the element text with Equals; this finds a card only if ID is a string
         // equal to that text, and "null" yields no card.
-        result._PickedCard = General.Cards.Find(x => x.ID.Equals((StepElement.Element("_PickedCard")).Value));
-        result._From = General.Cards.Find(x => x.ID.Equals((StepElement.Element("_From")).Value));
+        result._PickedCard = General.Cards.Find(x => x.ID.Equals(StepElement.Element("_PickedCard").Value));
+        result._From = General.Cards.Find(x => x.ID.Equals(StepElement.Element("_From").Value));
         // A malformed flag loads as false.
-        Boolean.TryParse((StepElement.Element("_visible")).Value, out result._visible);
-        Boolean.TryParse((StepElement.Element("_PickedCardsAreAdditional")).Value, out result._PickedCardsAreAdditional);
+        Boolean.TryParse(StepElement.Element("_visible").Value, out result._visible);
+        Boolean.TryParse(StepElement.Element("_PickedCardsAreAdditional").Value, out result._PickedCardsAreAdditional);
 
         return result;
     }
