@@ -171,9 +171,7 @@ public class PlayingCard : IComparable<PlayingCard>
             Intensity = 0;
         if (Intensity > 1)
             Intensity = 1;
-        Renderer[]
-            f = ChosenCard.ActiveObject.GetComponents<SpriteRenderer>();
-        f[0].material.color = new Vector4(Intensity, Intensity, Intensity, 1f);
+        ChosenCard.ActiveObject.GetComponents<SpriteRenderer>()[0].material.color = new Vector4(Intensity, Intensity, Intensity, 1f);
     }
     #endregion
 
@@ -690,7 +688,7 @@ public class PlayingCard : IComparable<PlayingCard>
         }
         else
         {
-            var x = new RefreshCardsPositions(card);
+            new RefreshCardsPositions(card);
         }
     }
 
@@ -976,9 +974,8 @@ public class PlayingCard : IComparable<PlayingCard>
 					Debug.Log("Zmiana na VISIBLE");
 	                bt.Visible = true;
 	            }
-                RefreshCardsPositions
-                    NextCards = new RefreshCardsPositions(where),
-                    previousCards = new RefreshCardsPositions(bt);
+                new RefreshCardsPositions(where);
+                new RefreshCardsPositions(bt);
 	            Hint.Refresh();
 	        }
 	    }

@@ -4,14 +4,12 @@ public class ResizeScreen : MonoBehaviour
 {
     float GetWindowaspect()
     {
-        var windowaspect = (float)Screen.width / Screen.height; // current game resolution (i.e. the screen we are in)
-        return windowaspect;
+        return (float)Screen.width / Screen.height; // current game resolution (i.e. the screen we are in)
     }
 
     float GetTargetaspect()
     {
-        var targetaspect = 16.0f / 9.0f;  // target game resolution (this could be 4.0f / 3.0f - old-fashioned game)
-        return targetaspect;
+        return 16.0f / 9.0f;  // target game resolution (this could be 4.0f / 3.0f - old-fashioned game)
     }
     
     /// <summary>
@@ -45,9 +43,7 @@ public class ResizeScreen : MonoBehaviour
     }
     void RefreshRectOfCamera(Camera camera)
     {
-        var Target = GetTargetaspect();
-        var Window = GetWindowaspect();
-        camera.rect = GetNewRect(Target, Window, camera.rect); // set camera viewport rectangle to only show in the letterbox area.        
+        camera.rect = GetNewRect(GetTargetaspect(), GetWindowaspect(), camera.rect); // set camera viewport rectangle to only show in the letterbox area.        
     }
     
     /// <summary>
