@@ -19,20 +19,20 @@ public class ResizeScreen : MonoBehaviour
     /// </summary>
     Rect GetNewRect(float targetaspect, float windowaspect, Rect CurrentRect)
     {
-        var Aaspect = windowaspect / targetaspect;
+        var scaleheight = windowaspect / targetaspect;
         var gameRect = CurrentRect;
 
-        if (Aaspect < 1) // We need to use letterboxing (black bars at the top and bottom)
+        if (scaleheight < 1) // We need to use letterboxing (black bars at the top and bottom)
         {
             gameRect.width = 1;
-            gameRect.height = Aaspect;
+            gameRect.height = scaleheight;
             gameRect.x = 0;
-            gameRect.y = (1 - Aaspect) / 2;
+            gameRect.y = (1 - scaleheight) / 2;
         }
         else // We need to use pillarboxing (black bars on the side)
         {
             float
-                scalewidth = 1 / Aaspect;
+                scalewidth = 1 / scaleheight;
 
             gameRect.width = scalewidth;
             gameRect.height = 1;
